@@ -1,0 +1,7 @@
+namespace Dragon.Interfaces
+{
+    public interface IBackGroundObject{
+        double DistanceFactor{set;get;}
+        
+    }
+}
