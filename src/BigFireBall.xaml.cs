@@ -9,7 +9,7 @@ using Dragon.Interfaces;
 namespace Dragon
 {
     /// <summary> This is a better looking fireball </summary>
-    public partial class BigFireBall : Sprite, Dragon.Interfaces.IEnemyShip
+    public partial class BigFireBall : Sprite, IEnemyShip
 	{
         public event ShootingEventHandler OnShooting;
 		public event EventHandler OnExpired;

@@ -8,7 +8,7 @@ using Dragon.Interfaces;
 
 namespace Dragon
 {
-    public partial class EnemyBaloon : Sprite, Dragon.Interfaces.IEnemyShip
+    public partial class EnemyBaloon : Sprite, IEnemyShip
     {
         
         private Random Rand;
