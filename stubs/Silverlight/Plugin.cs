@@ -165,7 +165,7 @@ namespace Silverlight
             if (element is TextBlock)
                 line += " \"" + ((TextBlock)element).Text + "\"";
             if (element is MediaElement && ((MediaElement)element).Playing)
-                line += " playing " + ((MediaElement)element).Source;
+                line += (" playing " + ((MediaElement)element).Source).TrimEnd();
             return line;
         }
     }
