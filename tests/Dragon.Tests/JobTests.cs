@@ -56,7 +56,7 @@ namespace DragonTests
         [Fact]
         public void Shoot_FireBallsLeaveTheHeadWhileHeld_LevelRefillsWhenReleased()
         {
-            Do("click StartGameBtn", "move 300 200", "wait 300", "down", "wait 200");
+            Do("click StartGameBtn", "move 100 50", "wait 1500", "down", "wait 200");
             TheDragon dragon = Part<TheDragon>();
             int shots = dragon.FireBalls.Count;
 
