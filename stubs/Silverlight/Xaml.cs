@@ -18,6 +18,7 @@ namespace System.Windows
         private const string Presentation = "http://schemas.microsoft.com/winfx/2006/xaml/presentation";
         private static readonly XNamespace X = "http://schemas.microsoft.com/winfx/2006/xaml";
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        private static readonly Type[] StandInTypes = typeof(Xaml).Assembly.GetExportedTypes();
 
         /// <summary> resourceLocator is "/Assembly;component/path of the .xaml" </summary>
         internal static void Load(object component, Uri resourceLocator)
@@ -112,7 +113,7 @@ namespace System.Windows
                 string[] parts = name.NamespaceName.Substring("clr-namespace:".Length).Split(new[] { ";assembly=" }, StringSplitOptions.None);
                 return Type.GetType(parts[0] + "." + name.LocalName + ", " + parts[1], true);
             }
-            return typeof(Xaml).Assembly.GetExportedTypes().First(type => type.Name == name.LocalName);
+            return StandInTypes.First(type => type.Name == name.LocalName);
         }
 
         private static object Convert(string value, Type type)
