@@ -10,7 +10,7 @@ namespace GamesEngine
     {
     }
 
-    /// <summary> The game's page: runs the game loop once a frame, and pauses it while the page has no focus </summary>
+    /// <summary> The game's page: runs the game loop once a frame while it is loaded, and pauses it while the page has no focus </summary>
     public class GameControl : UserControl
     {
         private bool paused;
@@ -20,10 +20,21 @@ namespace GamesEngine
 
         public GameControl()
         {
-            CompositionTarget.Rendering += new EventHandler(CompositionTarget_Rendering);
+            Loaded += new RoutedEventHandler(GameControl_Loaded);
+            Unloaded += new RoutedEventHandler(GameControl_Unloaded);
             MouseMove += new MouseEventHandler(GameControl_MouseMove);
             GotFocus += new RoutedEventHandler(GameGotFocus);
             LostFocus += new RoutedEventHandler(GameLostFocus);
+        }
+
+        void GameControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            CompositionTarget.Rendering += new EventHandler(CompositionTarget_Rendering);
+        }
+
+        void GameControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            CompositionTarget.Rendering -= new EventHandler(CompositionTarget_Rendering);
         }
 
         void CompositionTarget_Rendering(object sender, EventArgs e)

@@ -50,12 +50,13 @@ namespace Silverlight
             return plugin;
         }
 
-        /// <summary> carries out each line of the input, then raises Exit </summary>
+        /// <summary> carries out each line of the input, then closes the page: raises the Unloaded of its RootVisual, then Exit </summary>
         public void Run(TextReader input)
         {
             string line;
             while ((line = input.ReadLine()) != null)
                 Do(line);
+            Guard(((FrameworkElement)Application.RootVisual).RaiseUnloaded);
             Application.RaiseExit();
         }
 

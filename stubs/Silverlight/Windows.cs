@@ -129,6 +129,7 @@ namespace System.Windows
         public List<object> Resources { get; private set; }
 
         public event RoutedEventHandler Loaded;
+        public event RoutedEventHandler Unloaded;
 
         public object FindName(string name)
         {
@@ -142,6 +143,12 @@ namespace System.Windows
         {
             if (Loaded != null)
                 Loaded(this, new RoutedEventArgs());
+        }
+
+        internal void RaiseUnloaded()
+        {
+            if (Unloaded != null)
+                Unloaded(this, new RoutedEventArgs());
         }
     }
 

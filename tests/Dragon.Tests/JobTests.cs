@@ -185,6 +185,11 @@ namespace DragonTests
             Do("focus", "wait 200");
             Assert.DoesNotContain("ClickToPlayBlock", Screen());
             Assert.True(head.X > x);
+
+            Plugin.Run(new StringReader(""));
+            x = head.X;
+            Do("wait 200");
+            Assert.Equal(x, head.X);
         }
 
         [Fact]
