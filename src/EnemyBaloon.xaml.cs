@@ -39,7 +39,7 @@ namespace Dragon
         public EnemyBaloon()
         {
             InitializeComponent();
-            LayoutRoot.Children.Add(DebugText); // For Debug Propersas
+            LayoutRoot.Children.Add(DebugText); // For Debug Purposes
             exploded = false;
             Rand = new Random();
             CollisionRadius = 50;

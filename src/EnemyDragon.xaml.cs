@@ -51,8 +51,8 @@ namespace Dragon
             {
                 double Ydistance = this.Y - Target.Y;
                 Ydistance = Math.Sqrt(Ydistance * Ydistance);
-                double arrCov = this.CollisionRadius + Target.CollisionRadius;
-                if (Ydistance < arrCov)
+                double maxDistance = this.CollisionRadius + Target.CollisionRadius;
+                if (Ydistance < maxDistance)
                 {
                     if (!exploded && DateTime.Now - LastShotTime > TimeSpan.FromSeconds(2.5))
                     {

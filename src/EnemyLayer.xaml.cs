@@ -75,9 +75,9 @@ namespace Dragon
 
         private void CreateNewEnemy()
         {
-            int secletedEnemy = Rand.Next(3);
+            int selectedEnemy = Rand.Next(3);
 
-            switch (secletedEnemy)
+            switch (selectedEnemy)
             {
                 case 0:
                     AddEnemyZeplin();
