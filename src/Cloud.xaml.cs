@@ -20,7 +20,6 @@ namespace Dragon
 
         private void AddRandomCludElements(Random Rand)
         {
-            LinearGradientBrush lgBrush = GetLinearGradientBrush();
             int ellipsesCount = Rand.Next(3, 8);
             for (int i = 0; i < ellipsesCount; i++)
             {
@@ -46,8 +45,7 @@ namespace Dragon
             GradientStopCollection clrStopCollection = new GradientStopCollection();
             clrStopCollection.Add(white);
             clrStopCollection.Add(lightGray);
-            LinearGradientBrush lgbBrush = new LinearGradientBrush(clrStopCollection, 75);
-            return lgbBrush;
+            return new LinearGradientBrush(clrStopCollection, 75);
         }
         private double _distanceFactor;
         public double DistanceFactor

@@ -149,8 +149,7 @@ namespace Dragon
         {
             for (int i = FireBalls.Count - 1; i >= 0; i--)
             {
-                FireBall fireBall = (FireBall)FireBalls[i];
-                fireBall.UpdateState();
+                FireBalls[i].UpdateState();
             }
 
         }
