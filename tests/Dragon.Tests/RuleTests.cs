@@ -9,7 +9,7 @@ using Xunit;
 
 namespace DragonTests
 {
-    /// <summary> The rules that the jobs rest on, through the game's own sprites </summary>
+    /// <summary> The rules that play rests on, through the game's own sprites </summary>
     public class RuleTests
     {
         [Fact]

@@ -11,8 +11,8 @@ using TheDragon = Dragon.Dragon;
 
 namespace DragonTests
 {
-    /// <summary> One test a job of shared/PLAN.md, through the player's input </summary>
-    public class JobTests : GameTest
+    /// <summary> One test for each thing the player does, through the player's input </summary>
+    public class PlayTests : GameTest
     {
         [Fact]
         public void Start_ShowsCloudsAndStartScreen_PlaysMusic_GameDoesNotRunYet()
